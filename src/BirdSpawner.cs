@@ -41,11 +41,7 @@ public class BirdSpawner : MonoBehaviour
         rangeWaveWaitS = 2.5f;
         rangeWaveWaitE = 5;
 
-        // The int overload excludes the upper bound, so 3 to 5 gives only 3 or 4 birds.
-        Birds = Random.Range(rangeBirdsS,rangeBirdsE);
-        spawnWait = Random.Range(rangeSpawnWaitS, rangeSpawnWaitE);
         startWait = 1;
-        waveWait = Random.Range(rangeWaveWaitS, rangeWaveWaitE);
         StartCoroutine(SpawnWaves());
     }
 
@@ -110,11 +106,15 @@ public class BirdSpawner : MonoBehaviour
 
     IEnumerator SpawnWaves()
     {
-        // Birds, spawnWait and waveWait are read from fields each time, but only Start assigns
-        // them, so level changes never reach running waves.
         yield return new WaitForSeconds(startWait);
         while (true)
         {
+            // Each wave draws Birds, spawnWait and waveWait from the current ranges, so level
+            // changes reach it. The int overload excludes the upper bound, so 3 to 5 gives only
+            // 3 or 4 birds.
+            Birds = Random.Range(rangeBirdsS,rangeBirdsE);
+            spawnWait = Random.Range(rangeSpawnWaitS, rangeSpawnWaitE);
+            waveWait = Random.Range(rangeWaveWaitS, rangeWaveWaitE);
             for (int i = 0; i < Birds; i++)
             {
                 // Height ranges from -y+1 to y, so birds never spawn in the bottom unit of the

@@ -84,6 +84,13 @@ public class GameTests
 	}
 
 	[Fact]
+	public void LevelsMakeLaterWavesLarger()
+	{
+		Run("play");
+		Assert.Contains(Waves(60), birds => birds > 4);
+	}
+
+	[Fact]
 	public void RightDrivesUpToNineAheadLeftBrakesAndIdlingDriftsBack()
 	{
 		Run("play");
