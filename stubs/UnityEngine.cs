@@ -139,6 +139,7 @@ namespace UnityEngine
 		public static Quaternion identity => new Quaternion();
 		public Vector3 eulerAngles => new Vector3(0, 0, z);
 
+		// Kept in [0, 360), as Unity's eulerAngles are: Repeat may give 360 itself for a tiny negative angle.
 		public static Quaternion AngleAxis(float angle, Vector3 axis) => new Quaternion { z = Mathf.Repeat(angle, 360) % 360 };
 
 		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)

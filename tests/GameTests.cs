@@ -4,7 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Each test builds the example's scene and plays it as a player would, through the stand-in's loop.
+// Each test builds the example's scene and plays it as a player would, through the stand-in's loop. Random is
+// seeded and the clock set back, so that each test plays the same birds every time.
 public class GameTests
 {
 	public GameTests()
