@@ -41,12 +41,13 @@ public class GameTests
 	{
 		var waves = new List<int>();
 		float last = float.MinValue;
+		int birds = Birds().Count;
 		for (int frame = 0; frame < seconds / PlayerLoop.frame; frame++)
 		{
-			int before = Birds().Count;
 			PlayerLoop.Step();
-			if (Birds().Count == before)
+			if (Birds().Count == birds)
 				continue;
+			birds = Birds().Count;
 			if (Time.time - last > 3)
 				waves.Add(0);
 			waves[waves.Count - 1]++;
