@@ -23,6 +23,7 @@ public class CarControl : MonoBehaviour {
 	private float speed = 1f;
 	private Vector2 drive = new Vector2(0.05f , 0);
 	private Vector2 fly = new Vector2(0 , -0.01f);
+	private float frames;
 	
 	// Use this for initialization
 	void Start () {
@@ -33,6 +34,9 @@ public class CarControl : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		// The steps below are each for one frame at 60 frames a second: scaled by the frame's time,
+		// they keep their speed at any frame rate and stand still while the game is paused.
+		frames = Time.deltaTime * 60;
 		if(start)
 		{
 			MoveCar();
@@ -55,19 +59,19 @@ public class CarControl : MonoBehaviour {
 					
 					// Tilt rate scales with how far forward the car is, so at or behind the start
 					// the glider tilts back.
-					planeRotation.transform.Rotate(Vector3.forward * currentPosition * 0.2f);
-					plane.transform.Translate(fly * -4);
+					planeRotation.transform.Rotate(Vector3.forward * currentPosition * 0.2f * frames);
+					plane.transform.Translate(fly * -4 * frames);
 				
 				}
 				else if(planeRotation.transform.rotation.eulerAngles.z >= 90  &&  planeRotation.transform.rotation.eulerAngles.z < 270 )
 				{
-					planeRotation.transform.Rotate(Vector3.forward * currentPosition * 1f);
-					plane.transform.Translate(fly * 8);
+					planeRotation.transform.Rotate(Vector3.forward * currentPosition * 1f * frames);
+					plane.transform.Translate(fly * 8 * frames);
 				}
 				else
 				{
-					planeRotation.transform.Rotate(Vector3.forward * currentPosition * 0.2f);
-					plane.transform.Translate(fly * -1);
+					planeRotation.transform.Rotate(Vector3.forward * currentPosition * 0.2f * frames);
+					plane.transform.Translate(fly * -1 * frames);
 				}
 			}
 			else
@@ -77,32 +81,32 @@ public class CarControl : MonoBehaviour {
 
 				if(planeRotation.transform.rotation.eulerAngles.z >= 0  &&  planeRotation.transform.rotation.eulerAngles.z < 90)
 				{
-					planeRotation.transform.Rotate(Vector3.forward * -0.1f);
+					planeRotation.transform.Rotate(Vector3.forward * -0.1f * frames);
 					planeAngle = Mathf.Abs(planeRotation.transform.rotation.eulerAngles.z) * 0.01f;
-					plane.transform.Translate(fly * (Mathf.Abs(planeAngle) * 5f));
+					plane.transform.Translate(fly * (Mathf.Abs(planeAngle) * 5f) * frames);
 					
 				}
 				else if(planeRotation.transform.rotation.eulerAngles.z >= 90  &&  planeRotation.transform.rotation.eulerAngles.z < 270 )
 				{
 					// Between 90 and 270 degrees the glider keeps turning and sinks at a fixed
 					// rate.
-					planeRotation.transform.Rotate(Vector3.forward * 0.5f);
+					planeRotation.transform.Rotate(Vector3.forward * 0.5f * frames);
 					planeAngle = 5;
-					plane.transform.Translate(fly * (Mathf.Abs(planeAngle)));
+					plane.transform.Translate(fly * (Mathf.Abs(planeAngle)) * frames);
 				}
 				else if(planeRotation.transform.rotation.eulerAngles.z >= 270  &&  planeRotation.transform.rotation.eulerAngles.z < 300)
 				{
-					planeRotation.transform.Rotate(Vector3.forward * -0.2f);
+					planeRotation.transform.Rotate(Vector3.forward * -0.2f * frames);
 					// Sink speed here is half the angle, about 135 to 150 times fly, far faster
 					// than other bands.
 					planeAngle = Mathf.Abs(planeRotation.transform.rotation.eulerAngles.z) * 0.5f;
-					plane.transform.Translate(fly * (Mathf.Abs(planeAngle)));
+					plane.transform.Translate(fly * (Mathf.Abs(planeAngle)) * frames);
 				}
 				else
 				{
-					planeRotation.transform.Rotate(Vector3.forward * -0.2f);
+					planeRotation.transform.Rotate(Vector3.forward * -0.2f * frames);
 					planeAngle = Mathf.Abs(planeRotation.transform.rotation.eulerAngles.z) * 0.01f;
-					plane.transform.Translate(fly * (Mathf.Abs(planeAngle)));
+					plane.transform.Translate(fly * (Mathf.Abs(planeAngle)) * frames);
 				}
 			}
 		}
@@ -115,8 +119,8 @@ public class CarControl : MonoBehaviour {
 			// currentPosition tracks the car's x offset and caps forward travel at 9.
 			if(currentPosition < 9)
 			{
-				car.transform.Translate(drive * speed);
-				currentPosition += 0.05f;
+				car.transform.Translate(drive * speed * frames);
+				currentPosition += 0.05f * frames;
 			}
 			if(standby.pitch < 3)
 			{
@@ -124,8 +128,8 @@ public class CarControl : MonoBehaviour {
 				// back toward 1.
 				standby.pitch += standby.pitch * Time.deltaTime;
 			}
-			wheelLeft.transform.Rotate(Vector3.forward * -25);
-			wheelRight.transform.Rotate(Vector3.forward * -25);
+			wheelLeft.transform.Rotate(Vector3.forward * -25 * frames);
+			wheelRight.transform.Rotate(Vector3.forward * -25 * frames);
 		}
 		else
 		{
@@ -160,12 +164,12 @@ public class CarControl : MonoBehaviour {
 		{
 			if(currentPosition > -6)
 			{
-				car.transform.Translate(drive * -4);
-				currentPosition += -0.2f;
+				car.transform.Translate(drive * -4 * frames);
+				currentPosition += -0.2f * frames;
 			}
 			
-			wheelLeft.transform.Rotate(Vector3.forward * -10);
-			wheelRight.transform.Rotate(Vector3.forward * -10);
+			wheelLeft.transform.Rotate(Vector3.forward * -10 * frames);
+			wheelRight.transform.Rotate(Vector3.forward * -10 * frames);
 		}
 		// Falling behind -6 ends the run: sounds mute, control stops, and the restart button
 		// appears.
@@ -187,12 +191,12 @@ public class CarControl : MonoBehaviour {
 			// over.
 			if(currentPosition > -6)
 			{
-				car.transform.Translate(drive * -2);
-				currentPosition += -0.1f;
+				car.transform.Translate(drive * -2 * frames);
+				currentPosition += -0.1f * frames;
 			}
 			
-			wheelLeft.transform.Rotate(Vector3.forward * -15);
-			wheelRight.transform.Rotate(Vector3.forward * -15);
+			wheelLeft.transform.Rotate(Vector3.forward * -15 * frames);
+			wheelRight.transform.Rotate(Vector3.forward * -15 * frames);
 		}
 	}
 }

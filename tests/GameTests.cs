@@ -162,10 +162,14 @@ public class GameTests
 		Run("play", "right+space 1", "pause");
 		float time = Time.time;
 		string score = Example.score.text;
-		Run("right+space 1");
+		float x = CarX, y = GliderY;
+		Run("right+space 1", "none 2");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(time, Time.time);
 		Assert.Equal(score, Example.score.text);
+		Assert.Equal(x, CarX);
+		Assert.Equal(y, GliderY);
+		Assert.True(Example.car.start);
 
 		var car = Example.car;
 		Run("restart", "none 0.1");
